@@ -1,0 +1,26 @@
+using UnityEngine;
+using StartApp;
+
+public class StartAppBackPlugin : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		StartAppWrapper.loadAd ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if (Input.GetKeyUp(KeyCode.Escape)) {
+		// Quits only when StartApp does not handle the back press itself.
+		if (!StartAppWrapper.onBackPressed(gameObject.name)) {
+		    exit();
+		}	
+	    }			
+	}
+	
+	private void  exit(){
+		Application.Quit();	
+	}
+
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class game0_catch : MonoBehaviour {
+	public game0_control gControl;
+	public int id;
+	
+	string blTag = "theBlock";
+
+	void OnTriggerStay2D(Collider2D other){
+		GameObject block = other.transform.gameObject;
+		if(block.tag == blTag){
+			// Read the id before destroying the block.
+			int iid = block.GetComponent<game0_blocks>().id;
+			Destroy(other.transform.gameObject);
+
+			// A match requires the catcher side's id to equal the block's randomly chosen sprite
+			// index.
+			if(id == iid){
+				audio.Play();
+				gControl.twistABlock(true);
+			} else {
+				gControl.twistABlock(false);
+			}
+		}
+	}
+}
