@@ -32,7 +32,7 @@ public class makeContent : MonoBehaviour {
 		}
 
 		if(Time.time >= delayTime){
-			txt.text = (audio.clip.length-Time.time-delayTime).ToString("F2");
+			txt.text = (audio.clip.length-(Time.time-delayTime)).ToString("F2");
 
 			if (Input.GetKeyDown(KeyCode.Space)){
 				// Times are measured from when the song starts, matching the delay passed to the

@@ -20,10 +20,10 @@ public class padTap : MonoBehaviour {
 			if(theTarget != null){ //only when the orb is in zone and the target is to show in camera
 
 				for(int i=0; i<Input.touchCount; i++){
-					if( Input.touches[i].phase == TouchPhase.Began ){
+					// A hit clears the target, so a second new touch in the same frame finds no
+					// orb and is passed over.
+					if( theTarget != null && Input.touches[i].phase == TouchPhase.Began ){
 						
-						// Every new touch in the frame is checked, so two fingers on the pad can
-						// score twice in one frame.
 						Vector3 tapPosi = Camera.main.ScreenToWorldPoint( new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, distanceForClick) );
 						
 						if(gameObject.collider2D == Physics2D.OverlapPoint(tapPosi)){
