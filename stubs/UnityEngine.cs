@@ -310,13 +310,14 @@ namespace UnityEngine {
 		}
 
 		public static void Load(string name) {
+			var scene = scenes.First(s => s.name == name);
 			next = null;
 			Bury(roots.ToArray());
 			roots.Clear();
 			routines.Clear();
 			touching.Clear();
-			Application.loadedLevel = scenes.FindIndex(s => s.name == name);
-			scenes[Application.loadedLevel].build();
+			Application.loadedLevel = scenes.IndexOf(scene);
+			scene.build();
 		}
 
 		public static IEnumerable<GameObject> Active() => Tree(roots.Where(g => g.activeSelf).ToArray(), true);
@@ -425,7 +426,7 @@ namespace UnityEngine {
 
 		/// <summary>Calls a script's method by name, as the engine sends its messages; an exception is logged, as the console does.</summary>
 		internal static void Call(Component c, string name, object arg = null) {
-			if (!(c is MonoBehaviour) || !c || !c.gameObject) return;
+			if (!(c is MonoBehaviour) || !c) return;
 			var key = (c.GetType(), name);
 			if (!methods.TryGetValue(key, out var m)) methods[key] = m = key.Item1.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			if (m == null) return;
