@@ -11,6 +11,9 @@ public class game0_catch : MonoBehaviour {
 		if(block.tag == blTag){
 			// Read the id before destroying the block.
 			int iid = block.GetComponent<game0_blocks>().id;
+			// Destroy waits for the frame's end, so the block is untagged to keep a later physics
+			// step in this frame from counting it again.
+			block.tag = "Untagged";
 			Destroy(other.transform.gameObject);
 
 			// A match requires the catcher side's id to equal the block's randomly chosen sprite

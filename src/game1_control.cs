@@ -59,6 +59,7 @@ public class game1_control : MonoBehaviour {
 	
 	public void smallCorrect(){ //make the small inactive after choose right one
 		gameObject.GetComponent<timer>().counting = false;
+		playing = false;
 		audio.Play();
 		
 		// The next puzzle, or the win, follows once this puzzle reports three finds.
@@ -90,6 +91,7 @@ public class game1_control : MonoBehaviour {
 	}
 	
 	void onTimeUp(){
+		playing = false;
 		StartCoroutine(youLose());
 	}
 	

@@ -244,6 +244,13 @@ public class GameTests {
 		var counts = PlayGame0(true);
 		Assert.True(On("_win"));
 		Assert.Superset(Enumerable.Range(0, 20).Select(n => n + " / 20").ToHashSet(), counts.ToHashSet());
+		// Two physics steps in one frame report the same block twice.
+		Run("game0", "click 0 0", "wait 0.1");
+		var block = Player.Active().Where(g => g.tag == "theBlock").OrderBy(g => g.transform.position.y).First();
+		var side = GameObject.Find("twister/side" + block.GetComponent<game0_blocks>().id);
+		side.SendMessage("OnTriggerStay2D", block.collider2D);
+		side.SendMessage("OnTriggerStay2D", block.collider2D);
+		Assert.Equal("1 / 20", Script<game0_control>("game").progress.text);
 	}
 
 	[Fact]
@@ -277,11 +284,14 @@ public class GameTests {
 		var first = Player.roots.First(g => g.name.StartsWith("puzzle") && g.activeSelf);
 		Do("click -4 1");
 		Assert.True(GameObject.Find(first.name + "/b/item0").GetComponent<SpriteRenderer>().enabled);
-		Do("click 3 0", "click -2 -1", "wait 0.6");
+		Do("click 3 0", "click -2 -1", "key Escape", "wait 0.6");
+		Assert.False(On("_pause"));
 		Assert.False(first.activeSelf);
 		Assert.InRange(clock.timeLeft, 59.8f, 60);
 		Do("wait 61");
 		Assert.True(On("_lose"));
+		Do("key Escape");
+		Assert.False(On("_pause"));
 	}
 
 	[Fact]
