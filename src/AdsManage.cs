@@ -44,17 +44,17 @@ public class AdsManage : MonoBehaviour {
 	/// Returns whether an ad was ready, not whether it was shown. Pass false to only check.
 	/// </summary>
 	public bool avaiAdmob(bool andShowIfCan){
-		bool a=false;
+		bool ready=false;
 
 		if(admob_Interestial.IsLoaded())
 		{
-			a=true;
+			ready=true;
 			if(andShowIfCan){
 				admob_Interestial.Show();
 
 			}
 		}
-		return a;
+		return ready;
 	}
 
 	void setUpAdcolony(){
@@ -67,15 +67,15 @@ public class AdsManage : MonoBehaviour {
 	}
 
 	public bool avaiAdcolony(bool andShowIfCan){
-		bool a=false;
+		bool ready=false;
 		if(AdColony.IsVideoAvailable(adcolony_zoneid))
 		{
-			a=true;
+			ready=true;
 			if(andShowIfCan){
 				AdColony.ShowVideoAd(adcolony_zoneid);	
 		}
 		}
-		return a;
+		return ready;
 	}
 
 
@@ -84,8 +84,8 @@ public class AdsManage : MonoBehaviour {
 	/// ready.
 	/// </summary>
 	public void callToShowByOrder(){
-		bool a = avaiAdcolony (true);
-		if (!a) {
+		bool ready = avaiAdcolony (true);
+		if (!ready) {
 						avaiAdmob (true);
 				}
 	}

@@ -57,7 +57,7 @@ public class LDBandACHI : MonoBehaviour {
 	/// <summary>
 	/// Shows the error text, then hides the loading overlay after one second when andHide is set.
 	/// </summary>
-	IEnumerator connectErrt(bool andHide){
+	IEnumerator connectError(bool andHide){
 		if(info){
 			info.text = "connection error :(";
 		}
@@ -92,7 +92,7 @@ public class LDBandACHI : MonoBehaviour {
 					if(postScoreRetry <= 3){
 						unlockAchievement(AchiID);
 					}else{
-						StartCoroutine(connectErrt(true));
+						StartCoroutine(connectError(true));
 						postScoreRetry = 0;
 					}
 				}
@@ -111,7 +111,7 @@ public class LDBandACHI : MonoBehaviour {
 					if(postScoreRetry <= 3){
 						postScoreToLeaderBoard( theScoreToPost, ldbID);
 					}else{
-						StartCoroutine(connectErrt(true));
+						StartCoroutine(connectError(true));
 						postScoreRetry = 0;
 					}
 				}
@@ -119,8 +119,8 @@ public class LDBandACHI : MonoBehaviour {
 		}else{
 			// Signs in first, then posts. A failed sign-in is retried up to three times before the
 			// error shows.
-			Social.localUser.Authenticate((bool lgs) => {
-				if(lgs){
+			Social.localUser.Authenticate((bool success) => {
+				if(success){
 					loggedIn = true;
 					logInRetry = 0;					
 					postScoreToLeaderBoard( theScoreToPost, ldbID);
@@ -129,7 +129,7 @@ public class LDBandACHI : MonoBehaviour {
 					if(logInRetry <= 3){
 						postScoreToLeaderBoard( theScoreToPost, ldbID);
 					}else{
-						StartCoroutine(connectErrt(true));
+						StartCoroutine(connectError(true));
 						logInRetry = 0;
 					}
 				}
@@ -141,8 +141,8 @@ public class LDBandACHI : MonoBehaviour {
 		if(loggedIn){
 			Social.ShowLeaderboardUI();
 		}else{
-			Social.localUser.Authenticate((bool lgs) => {
-				if(lgs){
+			Social.localUser.Authenticate((bool success) => {
+				if(success){
 					loggedIn = true;
 					logInRetry = 0;
 					showTheLeaderBoard();
@@ -151,7 +151,7 @@ public class LDBandACHI : MonoBehaviour {
 					if(logInRetry <= 3){
 						showTheLeaderBoard();
 					}else{
-						StartCoroutine(connectErrt(true));
+						StartCoroutine(connectError(true));
 						logInRetry = 0;
 					}
 				}
@@ -163,8 +163,8 @@ public class LDBandACHI : MonoBehaviour {
 		if(loggedIn){
 			PlayGamesPlatform.Instance.ShowLeaderboardUI(idOfLDB);
 		}else{
-			Social.localUser.Authenticate((bool lgs) => {
-				if(lgs){
+			Social.localUser.Authenticate((bool success) => {
+				if(success){
 					loggedIn = true;
 					logInRetry = 0;
 					showSpecificLeaderBoard(idOfLDB);
@@ -173,7 +173,7 @@ public class LDBandACHI : MonoBehaviour {
 					if(logInRetry <= 3){
 						showSpecificLeaderBoard( idOfLDB);
 					}else{
-						StartCoroutine(connectErrt(true));
+						StartCoroutine(connectError(true));
 						logInRetry = 0;
 					}
 				}

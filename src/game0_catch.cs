@@ -10,7 +10,7 @@ public class game0_catch : MonoBehaviour {
 		GameObject block = other.transform.gameObject;
 		if(block.tag == blTag){
 			// Read the id before destroying the block.
-			int iid = block.GetComponent<game0_blocks>().id;
+			int blockId = block.GetComponent<game0_blocks>().id;
 			// Destroy waits for the frame's end, so the block is untagged to keep a later physics
 			// step in this frame from counting it again.
 			block.tag = "Untagged";
@@ -18,7 +18,7 @@ public class game0_catch : MonoBehaviour {
 
 			// A match requires the catcher side's id to equal the block's randomly chosen sprite
 			// index.
-			if(id == iid){
+			if(id == blockId){
 				audio.Play();
 				gControl.twistABlock(true);
 			} else {

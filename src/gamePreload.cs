@@ -26,12 +26,12 @@ public class gamePreload : MonoBehaviour {
 		GameObject[] doBeat = new GameObject[theBeat.Length];
 
 		for(int i=0; i<theBeat.Length; i++){
-			int diff = Random.Range(0, orbs.Length);
-			Vector3 posi = orbs[diff].transform.position;
+			int kind = Random.Range(0, orbs.Length);
+			Vector3 posi = orbs[kind].transform.position;
 			// The orb starts as far back as it travels in the start delay plus its beat time, so
 			// it reaches padZ exactly at that beat.
 			posi.z = (moveSpeed * (delayToStart+theBeat[i])) + padZ;
-			doBeat[i] = (GameObject)Instantiate(orbs[diff], posi, orbs[diff].transform.rotation);
+			doBeat[i] = (GameObject)Instantiate(orbs[kind], posi, orbs[kind].transform.rotation);
 			doBeat[i].transform.parent = oGroup.transform;
 		}
 		// Batching is done after all orbs are parented, because orbs added later would not be
@@ -48,8 +48,8 @@ public class gamePreload : MonoBehaviour {
 	
 	IEnumerator loadTheMusic(){
 		// The song index chosen on the home screen selects the clip ft0..ft5 under ftb.
-		int sc = PlayerPrefs.GetInt("songPick");
-		string pathOfMusic = "ftb/ft"+sc.ToString();
+		int songPick = PlayerPrefs.GetInt("songPick");
+		string pathOfMusic = "ftb/ft"+songPick.ToString();
 		Debug.Log(pathOfMusic);
 		ResourceRequest request = Resources.LoadAsync(pathOfMusic);
 		yield return request;

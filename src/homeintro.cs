@@ -25,8 +25,8 @@ public class homeintro : MonoBehaviour {
 		if(count >= arr.Length){
 			count = 0;
 		}
-		int on = arr[count];
-		audio.clip = songs[on];
+		int pick = arr[count];
+		audio.clip = songs[pick];
 		audio.Play();
 		playing = true;
 	}

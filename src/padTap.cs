@@ -44,23 +44,23 @@ public class padTap : MonoBehaviour {
 		// (late).
 		float distanceBack = theOrbPosi - gameObject.transform.position.z;
 
-		int qt = 0;
+		int quality = 0;
 		
 		// Within 0.3 either way scores 4; 0.3 to 0.8 early or 0.3 to 1.0 late scores 2; anything
 		// farther scores 1.
 		if(distanceBack >= -0.3f && distanceBack <= 0.3f ){
-			qt = 4;
+			quality = 4;
 		}
 
 		if((distanceBack < -0.3f && distanceBack >= -1.0f ) || (distanceBack <= 0.8f && distanceBack > 0.3f )){
-			qt = 2;
+			quality = 2;
 		}
 
 		if( distanceBack < -1.0f || distanceBack > 0.8f ){
-			qt = 1;
+			quality = 1;
 		}
 		
-		gControl.gainScore(qt);
+		gControl.gainScore(quality);
 		// Clearing the target before the orb leaves the trigger stops padDetect counting it as a
 		// miss.
 		Destroy(theTarget);
