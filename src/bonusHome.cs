@@ -15,9 +15,9 @@ public class bonusHome : MonoBehaviour {
 		for(int i = 0; i<numOfSongs; i++){
 			// Each song button must be named i0..i5 under a "songs" object; a missing one leaves a
 			// null that Find cannot resolve.
-			string name = "songs/i"+i.ToString();
-			Debug.Log(name);
-			songs[i] = GameObject.Find(name).collider2D;
+			string path = "songs/i"+i.ToString();
+			Debug.Log(path);
+			songs[i] = GameObject.Find(path).collider2D;
 		}
 	}
 	

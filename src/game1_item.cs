@@ -6,7 +6,7 @@ public class game1_item : MonoBehaviour {
 	public GameObject prt;
 	public GameObject sameItem;
 	
-	private string cloneName;
+	private string otherPanel;
 	
 	// Use this for initialization
 	void Start () {
@@ -16,12 +16,12 @@ public class game1_item : MonoBehaviour {
 
 		// Each item has a twin with the same name under the other panel, "a" or "b".
 		if(prt.name == "b"){
-			cloneName = "a";
+			otherPanel = "a";
 		} else if (prt.name == "a"){
-			cloneName = "b";
+			otherPanel = "b";
 		}
 		
-		findName = small.name+"/"+cloneName+"/"+gameObject.name;
+		findName = small.name+"/"+otherPanel+"/"+gameObject.name;
 		sameItem = GameObject.Find(findName);
 	}
 

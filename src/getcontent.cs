@@ -365,7 +365,7 @@ public class getcontent : MonoBehaviour {
 		, 142.87f
 };
 	
-	string fileName = "kp3";
+	string tableName = "kp3";
 	
 	// Use this for initialization
 	void Start () {
@@ -382,6 +382,6 @@ public class getcontent : MonoBehaviour {
 			// runs once.
 			code += ((theArr[i] - 1.25f).ToString()+"f,");
 		}
-		Debug.Log("float[] "+fileName+" = {"+code+"};");
+		Debug.Log("float[] "+tableName+" = {"+code+"};");
 	}
 }
